@@ -88,6 +88,12 @@ namespace CoboldCmdGui
             public const int PM_REMOVE = 1;
             public const int PM_NOYIELD = 2;
         } // struct WinAPI
+        public struct CopyDataStruct
+        {
+            public IntPtr dwData;
+            public uint cbData;
+            public IntPtr lpData;
+        } // struct CopyDataStruct
 
         // PostMessage returns bool not int
         [DllImport("user32.dll", EntryPoint = "PostMessage")]
@@ -105,6 +111,9 @@ namespace CoboldCmdGui
         [DllImport("user32.dll")]
         public static extern int SendMessageW(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
 
+        [DllImport("user32.dll")]
+        public static extern int RegisterWindowMessage(string lpString);
+
         [DllImport("user32.dll", EntryPoint = "SendMessage")]
         public static extern IntPtr SendMessage(IntPtr hWnd, [MarshalAs(UnmanagedType.I4)] int Msg, IntPtr wParam, ref CopyDataStruct lParam);
 
@@ -114,6 +123,7 @@ namespace CoboldCmdGui
         public bool bSilentQuery = false;        
 
         public int CoboldMessageID;
+        public bool bAdminMode;
         public IntPtr CoboldMainWindow;
         public bool Broadcast;
 
@@ -143,8 +153,21 @@ namespace CoboldCmdGui
 
             bSilentQuery = false;
 
+            CoboldMessageID = RegisterWindowMessage("CoboldPC Message");
+
             // need handl for postmessage to work in Download
             this.CreateHandle();
+        }
+
+        public Form1(string sCommand) : this()
+        {
+            textBox1.Text = sCommand;
+        }
+
+        // Send is only for experienced users; Send && Clear always shows
+        public void SetAdminButtons()
+        {
+            button2.Visible = bAdminMode;
         }
 
         private void button1_Click(object sender, EventArgs e)

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Security.Principal;
 using System.Diagnostics;
 using Microsoft.Win32;
+using CoboldCmdGui;
 
 
 namespace CoboldPCSetup.Net4
