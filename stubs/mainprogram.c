@@ -1,6 +1,7 @@
 /* Stand-in for the main program that Form1 queries and commands; the real one is a host program
- * that is not rebuilt here. It owns an unmapped X window, answers the registered message and
- * the queries with broadcasts (WParam the query code + 1, LParam the value) through user32.c,
+ * that is not rebuilt here. It owns an unmapped X window, answers the handle request and the
+ * queries, each the registered message with the code as WParam, with broadcasts (WParam the
+ * code + 1, LParam the value) through user32.c,
  * and keeps its state from the WM_COPYDATA commands it receives, each printed on stdout:
  * start, start <file name>, pause, stop, parameter|weighparameter|eventdata <index>,<value>. */
 #include <X11/Xlib.h>
@@ -96,14 +97,14 @@ int main(void)
         long msg = e.xclient.data.l[1], wParam = e.xclient.data.l[2], lParam = e.xclient.data.l[3];
         if (msg == messageID && wParam == 1025)
             reply(1026, (long)w);
-        else if (msg == 1027)
+        else if (msg == messageID && wParam == 1027)
             reply(1028, daqState);
-        else if (msg == 1029)
+        else if (msg == messageID && wParam == 1029)
             reply(1030, daqMode);
-        else if (msg == 1031)
+        else if (msg == messageID && wParam == 1031)
             reply(1032, commandRunning);
-        else if (msg == 1034 || msg == 1036 || msg == 1038)
-            reply(msg + 1, get(&tables[(msg - 1034) / 2], lParam));
+        else if (msg == messageID && (wParam == 1034 || wParam == 1036 || wParam == 1038))
+            reply(wParam + 1, get(&tables[(wParam - 1034) / 2], lParam));
         else if (msg == 74 && lParam == 1033)
         {
             Atom type;

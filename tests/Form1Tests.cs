@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using CoboldCmdGui;
 using Xunit;
 
@@ -59,6 +61,42 @@ namespace CoboldPCSetup.Tests
                     main.Kill();
                 }
                 Assert.Equal("start", main.StandardOutput.ReadLine());
+            }
+        }
+
+        // Clicks Send && Clear with text in the box and returns the text of the message box that
+        // follows, closing it (msgbox_text is where Mono's message box keeps it).
+        static string Click(Form1 form, string text)
+        {
+            string shown = null;
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 100;
+                timer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms[Application.OpenForms.Count - 1];
+                    if (box == form)
+                        return;
+                    shown = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                    box.Close();
+                };
+                timer.Start();
+                form.textBox1.Text = text;
+                ((Button)form.Controls["button1"]).PerformClick();
+            }
+            return shown;
+        }
+
+        [Fact]
+        public void AnIndexThatIsNoNumberGetsTheNoInformationText()
+        {
+            using (Form1 form = new Form1())
+            {
+                form.Show();
+                Assert.Equal("No information on command '-GetParameter'", Click(form, "-GetParameter x"));
+                Assert.Equal("No information on command '-GetWeighParameter '", Click(form, "-GetWeighParameter -1"));
+                Assert.Equal("No information on command '-GetEventData '", Click(form, "-GetEventData "));
+                Assert.Equal("", form.textBox1.Text);
             }
         }
 

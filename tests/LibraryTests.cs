@@ -73,6 +73,8 @@ namespace CoboldPCSetup.Tests
             form.Show();
             Button button = (Button)form.Controls["button1"];
             button.BackColor = SystemColors.Control;
+            // A second call must not add a second timer that toggles the colour back.
+            form.SetFinishButtonEnabled(true);
             form.SetFinishButtonEnabled(true);
             Assert.Equal("Next", button.Text);
             Assert.True(button.Enabled);
@@ -82,6 +84,11 @@ namespace CoboldPCSetup.Tests
             Assert.Equal(SystemColors.ControlDark, button.BackColor);
             button.PerformClick();
             Assert.True(form.IsDisposed);
+            // Once the window is closed, the blinking stops.
+            watch.Restart();
+            while (watch.ElapsedMilliseconds < 1200)
+                Application.DoEvents();
+            Assert.Equal(SystemColors.ControlDark, button.BackColor);
         }
 
         [Fact]

@@ -73,6 +73,8 @@ namespace CoboldPCSetup.Tests
             File.WriteAllText(Path.Combine(dir, "marker"), "");
             RunUntilForm(Path.GetTempPath(), "\"" + dir + "\" -DAqState",
                 p => Assert.True(File.Exists("/proc/" + p.Id + "/cwd/marker")));
+            // Two options, the first naming no directory, keep the working directory.
+            RunUntilForm(dir, "-a -DAqState", p => Assert.True(File.Exists("/proc/" + p.Id + "/cwd/marker")));
         }
 
         [Fact]

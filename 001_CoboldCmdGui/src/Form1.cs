@@ -240,7 +240,7 @@ namespace CoboldCmdGui
             }
 
             // send query daq status/mode/...
-            SendMessageW(CoboldMainWindow, fn, (IntPtr)0, ip);
+            SendMessageW(CoboldMainWindow, CoboldMessageID, (IntPtr)fn, ip);
 
             while (true)
             {
@@ -495,13 +495,12 @@ namespace CoboldCmdGui
             {
                 string Param2 = null;
                 // "-GetParameter" is 13 characters, so Substring(14) also skips one separator:
-                // "-GetParameter 7" gives "7". An empty index throws FormatException, and so does
-                // a non-numeric one. A negative index throws OverflowException.
-                if (textBox1.Text.Length >= 14)
+                // "-GetParameter 7" gives "7". An empty, non-numeric or negative index gets the
+                // "No information" text below.
+                uint tempi;
+                if (textBox1.Text.Length >= 14 && UInt32.TryParse(textBox1.Text.Substring(14), out tempi))
                 {
                     Param2 = textBox1.Text.Substring(14); // after the space
-
-                    uint tempi = Convert.ToUInt32(Param2);
 
                     val = QueryCoboldPC(CoboldMessages.COB_MESSAGE_QUERY_PARAMETER, tempi);
                     // A result of -1 or Int32.MaxValue may be a real value or a failed lookup, so
@@ -518,11 +517,10 @@ namespace CoboldCmdGui
             {
                 string Param2 = null;
                 // "-GetWeighParameter" is 18 characters, so the index starts at 19.
-                if (textBox1.Text.Length >= 19)
+                uint tempi;
+                if (textBox1.Text.Length >= 19 && UInt32.TryParse(textBox1.Text.Substring(19), out tempi))
                 {
                     Param2 = textBox1.Text.Substring(19); // after the space
-
-                    uint tempi = Convert.ToUInt32(Param2);
 
                     val = QueryCoboldPC(CoboldMessages.COB_MESSAGE_QUERY_WEIGHPARAMETER, tempi);
 
@@ -539,11 +537,10 @@ namespace CoboldCmdGui
             {
                 string Param2 = null;
                 // "-GetEventData" is 13 characters, so the index starts at 14.
-                if (textBox1.Text.Length >= 14)
+                uint tempi;
+                if (textBox1.Text.Length >= 14 && UInt32.TryParse(textBox1.Text.Substring(14), out tempi))
                 {
                     Param2 = textBox1.Text.Substring(14); // after the space
-
-                    uint tempi = Convert.ToUInt32(Param2);
 
                     val = QueryCoboldPC(CoboldMessages.COB_MESSAGE_QUERY_EVENTDATA, tempi);
 

@@ -42,18 +42,22 @@ namespace CoboldPCSetup.Net4
         {
             this.Close();
         }
+        private Timer timer1;
         /// <summary>
         /// Toggles button1 between Control and ControlDark every 500 ms, which is one blink cycle
-        /// per second.
+        /// per second. Every call uses the same timer, which is released with the form.
         /// </summary>
         public void SetFinishButtonBlinking()
         {
-            Timer timer1 = new Timer();
+            if (timer1 == null)
+            {
+                timer1 = new Timer();
 
                 timer1.Interval = 500;
 
-            timer1.Tick += new EventHandler(timer1_Tick);
-
+                timer1.Tick += new EventHandler(timer1_Tick);
+                Disposed += delegate { timer1.Dispose(); };
+            }
             timer1.Start();
         }
 

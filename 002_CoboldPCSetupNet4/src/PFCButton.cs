@@ -46,7 +46,12 @@ namespace CoboldPCSetup.Net4
             clientRect = this.VAlignWithin(textSize, clientRect, TextAlign);
             clientRect = this.HAlignWithin(textSize, clientRect, TextAlign);
 
-            pevent.Graphics.DrawString(bText, base.Font, new SolidBrush(ForeColor), clientRect);
+            using (SolidBrush brush = new SolidBrush(ForeColor))
+            using (StringFormat sf = new StringFormat())
+            {
+                sf.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
+                pevent.Graphics.DrawString(bText, base.Font, brush, clientRect, sf);
+            }
         }
 
         protected System.Drawing.Rectangle HAlignWithin(System.Drawing.Size alignThis, System.Drawing.Rectangle withinThis, ContentAlignment align)

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Security.Principal;
 using System.Diagnostics;
 using Microsoft.Win32;
+using System.Text.RegularExpressions;
 using CoboldCmdGui;
 
 
@@ -19,17 +20,17 @@ namespace CoboldPCSetup.Net4
 
             bool bAdmin = false;
             // A member of Administrators who is not elevated by UAC reports false here, so the
-            // program starts itself through "runas" and this instance exits. Only the executable
-            // path is handed over; the current arguments are not passed on.
+            // program starts itself through "runas", with the same arguments, and this instance
+            // exits.
             if (!RunWithRights())
             {
-                RunElevated(Application.ExecutablePath);
+                RunElevated(Application.ExecutablePath, args);
                 return;
             }
 
-            // Exactly two arguments are treated as a working directory and a value for Form1. Both
-            // arguments are still checked as options in the loop below.
-            if (args.Length == 2)
+            // Exactly two arguments are treated as a working directory, when the first names one,
+            // and a value for Form1. Both arguments are still checked as options in the loop below.
+            if (args.Length == 2 && System.IO.Directory.Exists(args[0]))
                 System.IO.Directory.SetCurrentDirectory(args[0]);
 
             Application.EnableVisualStyles();
@@ -68,6 +69,7 @@ namespace CoboldPCSetup.Net4
                         if (System.IO.File.Exists(sLink))
                             System.IO.File.Delete(sLink);
                     }
+                    regrunonce.Close();
                 }
             }
             // Any other argument count gives Form1 an empty string.
@@ -87,11 +89,15 @@ namespace CoboldPCSetup.Net4
 
         }
 
-        static void RunElevated(string fileName)
+        static void RunElevated(string fileName, string[] args)
         {
             ProcessStartInfo processInfo = new ProcessStartInfo();
             processInfo.Verb = "runas";
             processInfo.FileName = fileName;
+            // Each argument is quoted whole; backslashes before a quote or the closing quote are
+            // doubled and the quote is escaped, so the new instance gets the same arguments.
+            processInfo.Arguments = String.Join(" ", Array.ConvertAll(args, a => "\"" +
+                Regex.Replace(Regex.Replace(a, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1") + "\""));
             try
             {
                 // Declining the UAC prompt raises Win32Exception, which is swallowed, so the
