@@ -95,16 +95,19 @@ int main(void)
         if (e.type != ClientMessage || e.xclient.message_type != postAtom)
             continue;
         long msg = e.xclient.data.l[1], wParam = e.xclient.data.l[2], lParam = e.xclient.data.l[3];
-        if (msg == messageID && wParam == 1025)
-            reply(1026, (long)w);
-        else if (msg == messageID && wParam == 1027)
-            reply(1028, daqState);
-        else if (msg == messageID && wParam == 1029)
-            reply(1030, daqMode);
-        else if (msg == messageID && wParam == 1031)
-            reply(1032, commandRunning);
-        else if (msg == messageID && (wParam == 1034 || wParam == 1036 || wParam == 1038))
-            reply(wParam + 1, get(&tables[(wParam - 1034) / 2], lParam));
+        if (msg == messageID)
+        {
+            if (wParam == 1025)
+                reply(1026, (long)w);
+            else if (wParam == 1027)
+                reply(1028, daqState);
+            else if (wParam == 1029)
+                reply(1030, daqMode);
+            else if (wParam == 1031)
+                reply(1032, commandRunning);
+            else if (wParam == 1034 || wParam == 1036 || wParam == 1038)
+                reply(wParam + 1, get(&tables[(wParam - 1034) / 2], lParam));
+        }
         else if (msg == 74 && lParam == 1033)
         {
             Atom type;
