@@ -75,7 +75,7 @@ namespace CoboldCmdGui
             public const int WM_COPYDATA = 74;
             public const int WM_USER = 1024;
             // hWnd for SendMessage
-            public const int HWND_BORADCAST = 0xffff;
+            public const int HWND_BROADCAST = 0xffff;
             // fu falg to LocalAlloc local-heap functions
             public const uint LMEM_FIXED = 0;
             public const uint LMEM_ZEROINIT = 0x0040;
@@ -204,7 +204,7 @@ namespace CoboldCmdGui
 
             FindCoboldTimer.Interval = CoboldMessages.COB_MESSAGE_TIMEOUT; //5000
             FindCoboldTimer.Enabled = true;
-            FindCoboldTimer.Tick += new EventHandler(TimerWaitForQueryAnser);
+            FindCoboldTimer.Tick += new EventHandler(TimerWaitForQueryAnswer);
 
             ResendCoboldQueryMessageTimer.Interval = 100; //ms
             ResendCoboldQueryMessageTimer.Enabled = true;
@@ -212,7 +212,7 @@ namespace CoboldCmdGui
 
             // This broadcast asks every top-level window for the Cobold main window handle. The
             // answer is stored in CoboldMainWindow by WndProc.
-            PostMessage((IntPtr)WinAPI.HWND_BORADCAST, CoboldMessageID, (IntPtr)CoboldMessages.COB_MESSAGE_QUERY_WINDOWHANDLE, IntPtr.Zero);
+            PostMessage((IntPtr)WinAPI.HWND_BROADCAST, CoboldMessageID, (IntPtr)CoboldMessages.COB_MESSAGE_QUERY_WINDOWHANDLE, IntPtr.Zero);
 
             // Application.DoEvents runs WndProc and both timer ticks on this same UI thread.
             // Without it neither the reply nor the timeout could ever be seen. Sleep(10) keeps the
@@ -230,7 +230,7 @@ namespace CoboldCmdGui
                     // Each call adds the handlers again, so they must be removed on every exit
                     // path, or the next call would run them twice. Removing with a new delegate
                     // works because delegates compare by target and method.
-                    FindCoboldTimer.Tick -= new EventHandler(TimerWaitForQueryAnser);
+                    FindCoboldTimer.Tick -= new EventHandler(TimerWaitForQueryAnswer);
                     ResendCoboldQueryMessageTimer.Tick -= new EventHandler(TimerResendQueryMessage);
 
                     return Int32.MaxValue;
@@ -250,7 +250,7 @@ namespace CoboldCmdGui
                 }
                 if (!keepRunning)
                 {
-                    FindCoboldTimer.Tick -= new EventHandler(TimerWaitForQueryAnser);
+                    FindCoboldTimer.Tick -= new EventHandler(TimerWaitForQueryAnswer);
                     ResendCoboldQueryMessageTimer.Tick -= new EventHandler(TimerResendQueryMessage);
 
                     // Reached only when the wait is abandoned, so QueryReturnValue is still
@@ -263,7 +263,7 @@ namespace CoboldCmdGui
 
             }
 
-            FindCoboldTimer.Tick -= new EventHandler(TimerWaitForQueryAnser);
+            FindCoboldTimer.Tick -= new EventHandler(TimerWaitForQueryAnswer);
             ResendCoboldQueryMessageTimer.Tick -= new EventHandler(TimerResendQueryMessage);
 
             return QueryReturnValue;
@@ -278,13 +278,13 @@ namespace CoboldCmdGui
 
             FindCoboldTimer.Interval = CoboldMessages.COB_MESSAGE_TIMEOUT; //5000
             FindCoboldTimer.Enabled = true;
-            FindCoboldTimer.Tick += new EventHandler(TimerWaitForQueryAnser);
+            FindCoboldTimer.Tick += new EventHandler(TimerWaitForQueryAnswer);
 
             ResendCoboldQueryMessageTimer.Interval = 100; //ms
             ResendCoboldQueryMessageTimer.Enabled = true;
             ResendCoboldQueryMessageTimer.Tick += new EventHandler(TimerResendQueryMessage);
 
-            PostMessage((IntPtr)WinAPI.HWND_BORADCAST, CoboldMessageID, (IntPtr)CoboldMessages.COB_MESSAGE_QUERY_WINDOWHANDLE, IntPtr.Zero);
+            PostMessage((IntPtr)WinAPI.HWND_BROADCAST, CoboldMessageID, (IntPtr)CoboldMessages.COB_MESSAGE_QUERY_WINDOWHANDLE, IntPtr.Zero);
 
             while (true)
             {
@@ -296,7 +296,7 @@ namespace CoboldCmdGui
                 // Cobold window handle not received (yet)
                 if (!keepRunning)
                 {
-                    FindCoboldTimer.Tick -= new EventHandler(TimerWaitForQueryAnser);
+                    FindCoboldTimer.Tick -= new EventHandler(TimerWaitForQueryAnswer);
                     ResendCoboldQueryMessageTimer.Tick -= new EventHandler(TimerResendQueryMessage);
 
                     return;
@@ -306,7 +306,7 @@ namespace CoboldCmdGui
                 Thread.Sleep(10);
             }
 
-            FindCoboldTimer.Tick -= new EventHandler(TimerWaitForQueryAnser);
+            FindCoboldTimer.Tick -= new EventHandler(TimerWaitForQueryAnswer);
             ResendCoboldQueryMessageTimer.Tick -= new EventHandler(TimerResendQueryMessage);
 
             // now we have the window handle of the Cobold PC program main window
@@ -320,7 +320,7 @@ namespace CoboldCmdGui
         /// ticks do not stack up. Answering Yes waits another 5 s. With bSilentQuery set, the first
         /// tick ends the wait, so a silent query gives up after about 5 s.
         /// </summary>
-        public void TimerWaitForQueryAnser(Object source, EventArgs e)
+        public void TimerWaitForQueryAnswer(Object source, EventArgs e)
         {
             FindCoboldTimer.Stop();
 
@@ -350,7 +350,7 @@ namespace CoboldCmdGui
         /// </summary>
         public void TimerResendQueryMessage(Object source, EventArgs e)
         {
-            PostMessage((IntPtr)WinAPI.HWND_BORADCAST, CoboldMessageID, (IntPtr)CoboldMessages.COB_MESSAGE_QUERY_WINDOWHANDLE, IntPtr.Zero);
+            PostMessage((IntPtr)WinAPI.HWND_BROADCAST, CoboldMessageID, (IntPtr)CoboldMessages.COB_MESSAGE_QUERY_WINDOWHANDLE, IntPtr.Zero);
 
          }
 
@@ -430,12 +430,12 @@ namespace CoboldCmdGui
             CopyDataStruct cds = new CopyDataStruct();
             cds.dwData = (IntPtr)CoboldMessages.COB_MESSAGE_EXECUTECOMMAND;
             cds.cbData = (uint)(sString.Length + 1);
-            IntPtr hWideData = Marshal.StringToHGlobalAnsi(sString);// Ansi
-            cds.lpData = hWideData;
+            IntPtr hAnsiData = Marshal.StringToHGlobalAnsi(sString);// Ansi
+            cds.lpData = hAnsiData;
 
             SendMessage(hWndDest, WinAPI.WM_COPYDATA, (IntPtr)0, ref cds);
 
-            Marshal.FreeHGlobal(hWideData);
+            Marshal.FreeHGlobal(hAnsiData);
 
         }
 

@@ -9,19 +9,19 @@ namespace CoboldPCSetup.Net4
     /// </summary>
     class PFCButton : Button
     {
-        private string bText;
+        private string sText;
         public PFCButton()
         {
-            // The caption is held only in bText, and base.Text is kept empty so that the base
+            // The caption is held only in sText, and base.Text is kept empty so that the base
             // paint draws no text. As a result, the getter always returns the empty base text.
-            bText = base.Text;
+            sText = base.Text;
             base.Text = "";
         }
         public override string Text
         {
             get { return base.Text; }
             set { 
-                bText = value;
+                sText = value;
                 base.Text = "";
             }
         }
@@ -36,7 +36,7 @@ namespace CoboldPCSetup.Net4
                 // a literal character.
                 sf.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
 
-                 textSize = Size.Ceiling(pevent.Graphics.MeasureString(bText, base.Font, new SizeF(clientRect.Width, clientRect.Height), sf));
+                 textSize = Size.Ceiling(pevent.Graphics.MeasureString(sText, base.Font, new SizeF(clientRect.Width, clientRect.Height), sf));
             }
 
             // This shrinks each side by 14 px, so a 163×42 client area becomes 135×14.
@@ -50,7 +50,7 @@ namespace CoboldPCSetup.Net4
             using (StringFormat sf = new StringFormat())
             {
                 sf.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
-                pevent.Graphics.DrawString(bText, base.Font, brush, clientRect, sf);
+                pevent.Graphics.DrawString(sText, base.Font, brush, clientRect, sf);
             }
         }
 
