@@ -325,7 +325,7 @@ namespace CoboldCmdGui
             FindCoboldTimer.Stop();
 
             DialogResult Result;
-            if (bSilentQuery == true)
+            if (bSilentQuery)
             {
                 Result = DialogResult.No; // don't prompt
             }
@@ -388,8 +388,7 @@ namespace CoboldCmdGui
                 {
                     // Only the low 32 bits of LParam are kept by the (int) cast. A reply of 3
                     // becomes 3, and a reply of -1 stays -1.
-                    ulong ret = (ulong)m.LParam.ToInt64();
-                    QueryReturnValue = Convert.ToInt32((int)ret);
+                    QueryReturnValue = (int)m.LParam.ToInt64();
                 }
             }
             else
@@ -407,9 +406,7 @@ namespace CoboldCmdGui
 
         public IntPtr AllocHGlobal(uint cb)
         {
-            IntPtr pNewMem = new IntPtr();
-            pNewMem = LocalAlloc(WinAPI.LPTR, cb); //alloc fixed always LPTR (void*)
-            return pNewMem;
+            return LocalAlloc(WinAPI.LPTR, cb); //alloc fixed always LPTR (void*)
         }
         public void FreeHGlobal(IntPtr hMemory)
         {
@@ -433,7 +430,7 @@ namespace CoboldCmdGui
             IntPtr hAnsiData = Marshal.StringToHGlobalAnsi(sString);// Ansi
             cds.lpData = hAnsiData;
 
-            SendMessage(hWndDest, WinAPI.WM_COPYDATA, (IntPtr)0, ref cds);
+            SendMessage(hWndDest, WinAPI.WM_COPYDATA, IntPtr.Zero, ref cds);
 
             Marshal.FreeHGlobal(hAnsiData);
 
@@ -455,9 +452,9 @@ namespace CoboldCmdGui
                 val = QueryCoboldPC(CoboldMessages.COB_MESSAGE_QUERY_DAQ_STATE);
                 switch (val)
                 {
-                    case 1: smsg = string.Format("STOPPED"); break;
-                    case 2: smsg = string.Format("PAUSED"); break;
-                    case 3: smsg = string.Format("RUNNING"); break;
+                    case CoboldMessages.COB_DAQ_STATE_STOPED: smsg = "STOPPED"; break;
+                    case CoboldMessages.COB_DAQ_STATE_PAUSED: smsg = "PAUSED"; break;
+                    case CoboldMessages.COB_DAQ_STATE_RUNNING: smsg = "RUNNING"; break;
                     default: break;
                 };
 
@@ -470,9 +467,9 @@ namespace CoboldCmdGui
 
                 switch (val)
                 {
-                    case 1: smsg = string.Format("UNKNOWN"); break;
-                    case 2: smsg = string.Format("HARDWARE"); break;
-                    case 3: smsg = string.Format("FILE"); break;
+                    case CoboldMessages.COB_DAQ_MODE_UNKNOWN: smsg = "UNKNOWN"; break;
+                    case CoboldMessages.COB_DAQ_MODE_HARDWARE: smsg = "HARDWARE"; break;
+                    case CoboldMessages.COB_DAQ_MODE_FILE: smsg = "FILE"; break;
                     default: break;
                 };
                 stitle = "DAqMode Information Result";
@@ -484,9 +481,9 @@ namespace CoboldCmdGui
 
                 switch (val)
                 {
-                    case 1: smsg = string.Format("UNKNOWN"); break;
-                    case 2: smsg = string.Format("YES"); break;
-                    case 3: smsg = string.Format("NO"); break;
+                    case CoboldMessages.COB_COMMANDRUNNING_UNKNOWN: smsg = "UNKNOWN"; break;
+                    case CoboldMessages.COB_COMMANDRUNNING_YES: smsg = "YES"; break;
+                    case CoboldMessages.COB_COMMANDRUNNING_NO: smsg = "NO"; break;
                     default: break;
                 };
                 stitle = "CommandRunning Information Result";
@@ -507,7 +504,7 @@ namespace CoboldCmdGui
                     // both readings are shown.
                     if (val == -1 || val == Int32.MaxValue)
                     {
-                        smsg = string.Format( "Parameter[" + Param2 + "] = " + val.ToString() + "\n   or\n" + "No information on command " + "\"" + "-GetParameter " + Param2  + "\"" );
+                        smsg = "Parameter[" + Param2 + "] = " + val.ToString() + "\n   or\n" + "No information on command " + "\"" + "-GetParameter " + Param2  + "\"";
                     }
                     else smsg = string.Format("Parameter[{0}] = {1}", Param2, val.ToString());
                 }
@@ -526,7 +523,7 @@ namespace CoboldCmdGui
 
                     if (val == -1 || val == Int32.MaxValue)
                     {
-                        smsg = string.Format("WeighParameter[" + Param2 + "] = " + val.ToString() + "\n   or\n" + "No information on command " + "\"" + "-GetWeighParameter" + Param2 + "\"");
+                        smsg = "WeighParameter[" + Param2 + "] = " + val.ToString() + "\n   or\n" + "No information on command " + "\"" + "-GetWeighParameter" + Param2 + "\"";
                     }
                     else smsg = string.Format("WeighParameter[{0}] = {1}", Param2, val.ToString());
                 }
@@ -546,7 +543,7 @@ namespace CoboldCmdGui
 
                     if (val == -1 || val == Int32.MaxValue)
                     {
-                        smsg = string.Format("EventData[" + Param2 + "] = " + val.ToString() + "\n   or\n" + "No information on command "+"\"" + "-GetEventData " + Param2 + "\"");
+                        smsg = "EventData[" + Param2 + "] = " + val.ToString() + "\n   or\n" + "No information on command "+"\"" + "-GetEventData " + Param2 + "\"";
                     }
                     else smsg = string.Format("EventData[{0}] = {1}", Param2, val.ToString());
                 }

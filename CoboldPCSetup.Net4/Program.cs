@@ -62,10 +62,8 @@ namespace CoboldPCSetup.Net4
                     {
                         regrunonce.DeleteValue("BlockHPDriverInstallation");
                         // remove StartUp-Link
-                        string sExe;
-                        sExe = Application.ExecutablePath;
-                        string sLink;
-                        sLink = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonStartup), System.IO.Path.GetFileNameWithoutExtension(sExe) + ".lnk");
+                        string sExe = Application.ExecutablePath;
+                        string sLink = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonStartup), System.IO.Path.GetFileNameWithoutExtension(sExe) + ".lnk");
                         if (System.IO.File.Exists(sLink))
                             System.IO.File.Delete(sLink);
                     }
@@ -118,11 +116,9 @@ namespace CoboldPCSetup.Net4
         public static bool IsUACEnabledOS()
         {
             int majorOSVersion = Environment.OSVersion.Version.Major;
-            int minorOSVersion = Environment.OSVersion.Version.Minor;
 
             // Windows major version 6 and above counts as using UAC.
-            bool isUACEnabledOS = majorOSVersion >= 6;
-            return isUACEnabledOS;
+            return majorOSVersion >= 6;
         }
 
     }

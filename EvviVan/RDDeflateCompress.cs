@@ -23,8 +23,7 @@ namespace EvviVan
                 // Closing the DeflateStream writes the last block into ms; ToArray before this
                 // would miss data.
                 s.Close();
-                byte[] bytData2 = ms.ToArray();
-                return bytData2;
+                return ms.ToArray();
             }
             catch
             {

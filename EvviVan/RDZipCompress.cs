@@ -23,8 +23,7 @@ namespace EvviVan
                 // Closing the GZipStream flushes the final block and trailer into ms; ToArray must
                 // come after this or the output is truncated.
                 s.Close();
-                byte[] bytData2 = ms.ToArray();
-                return bytData2;
+                return ms.ToArray();
             }
             catch
             {
