@@ -70,7 +70,7 @@ namespace CoboldPCSetup.Net4
             else
                 button1.BackColor = System.Drawing.SystemColors.Control;
         }
-        public void CorrectScalling()
+        public void CorrectScaling()
         {
             // Sizes are fixed offsets from the outer form size. For example, a 1000×600 form gives
             // a 959×507 log box.

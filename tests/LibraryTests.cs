@@ -92,14 +92,14 @@ namespace CoboldPCSetup.Tests
         }
 
         [Fact]
-        public void CorrectScallingFollowsTheFormSize()
+        public void CorrectScalingFollowsTheFormSize()
         {
             using (FormLogs form = new FormLogs())
             {
                 Control log = form.Controls["textBoxLogs"], button = form.Controls["button1"];
                 form.Size = new Size(1000, 600);
                 button.Size = new Size(163, 42);
-                form.CorrectScalling();
+                form.CorrectScaling();
                 Assert.Equal(new Size(959, 507), log.Size);
                 Assert.Equal(new Point(411, 470), button.Location);
             }
