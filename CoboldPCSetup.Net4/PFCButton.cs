@@ -32,25 +32,21 @@ namespace CoboldPCSetup.Net4
             Size textSize = Size.Empty;
             using (StringFormat sf = new StringFormat())
             {
-                // With HotkeyPrefix.Show, an '&' is measured as an underline marker rather than as
-                // a literal character.
+                // With HotkeyPrefix.Show, an '&' is measured and drawn as an underline marker rather
+                // than as a literal character.
                 sf.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
 
                  textSize = Size.Ceiling(pevent.Graphics.MeasureString(sText, base.Font, new SizeF(clientRect.Width, clientRect.Height), sf));
-            }
 
-            // This shrinks each side by 14 px, so a 163×42 client area becomes 135×14.
-            clientRect.Inflate(-14, -14);
-            // Each call changes only its own axis and sets that size to the text size, so the two
-            // calls can run in either order.
-            clientRect = this.VAlignWithin(textSize, clientRect, TextAlign);
-            clientRect = this.HAlignWithin(textSize, clientRect, TextAlign);
+                // This shrinks each side by 14 px, so a 163×42 client area becomes 135×14.
+                clientRect.Inflate(-14, -14);
+                // Each call changes only its own axis and sets that size to the text size, so the
+                // two calls can run in either order.
+                clientRect = this.VAlignWithin(textSize, clientRect, TextAlign);
+                clientRect = this.HAlignWithin(textSize, clientRect, TextAlign);
 
-            using (SolidBrush brush = new SolidBrush(ForeColor))
-            using (StringFormat sf = new StringFormat())
-            {
-                sf.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
-                pevent.Graphics.DrawString(sText, base.Font, brush, clientRect, sf);
+                using (SolidBrush brush = new SolidBrush(ForeColor))
+                    pevent.Graphics.DrawString(sText, base.Font, brush, clientRect, sf);
             }
         }
 
